@@ -17,8 +17,8 @@ public static class IEnumerableExtension
     /// </remarks>
     public static IEnumerable<IList<T>> ToSublists<T>(this IEnumerable<T> source, int chunkSize)
     {
-        Contract.Requires<ArgumentNullException>(source != null);
-        Contract.Requires<ArgumentException>(chunkSize > 0);
+        if (source == null) throw new ArgumentNullException(nameof(source));
+        if (chunkSize <= 0) throw new ArgumentException("Must be greater than 0.", nameof(chunkSize));
 
         var currentChunk = new List<T>();
         foreach (var val in source)

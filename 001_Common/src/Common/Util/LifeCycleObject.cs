@@ -31,7 +31,7 @@ namespace Velnora
         /// <param name="onDispose"></param>
         public LifeCycleObject(T obj, Action<T> onDispose)
         {
-            Contract.Requires<ArgumentNullException>(onDispose != null);
+            if (onDispose == null) throw new ArgumentNullException(nameof(onDispose));
             this.Item = obj;
             this._onDispose = onDispose;
         }

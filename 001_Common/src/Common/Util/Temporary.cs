@@ -59,7 +59,7 @@ namespace Velnora.IO
         {
             return Directory.GetDirectories(path)
                 // {ticks}_{sha256(ticks + namespace)}
-                .Select(a => Regex.Match(a, @"(?<ticks>[0-9]+)_(?<hash>[0-9a-f]+)"))
+                .Select(a => Regex.Match(Path.GetFileName(a), @"(?<ticks>[0-9]+)_(?<hash>[0-9a-f]+)"))
                 .Where(a => a.Success)
                 .Select(a => { return new { Ticks = a.Groups["ticks"].Value, Name = a.Groups["hash"].Value, Match = a.Value };})
                 .Where(a => Temporary.ComputeDirectoryName(a.Ticks) == a.Match)
@@ -202,7 +202,7 @@ namespace Velnora.IO
 
             using (var stream = Observable.Defer(createFile).Retry().First())
             {
-                return new TemporaryFile(this, stream.Name);
+                return new TemporaryFile(this, Path.GetFileName(stream.Name));
             }
         }
 
@@ -210,6 +210,11 @@ namespace Velnora.IO
 
         public void Dispose()
         { 
+            try
+            {
+                Directory.Delete(this.FullName, true);
+            }
+            catch { }
         }
 
         #endregion
