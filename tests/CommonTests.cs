@@ -121,6 +121,7 @@ public class CommonTests
     Assert.False(File.Exists(file.FullName));
     directory.Dispose();
     Assert.False(Directory.Exists(directory.FullName));
+    Assert.True(Directory.Exists(Temporary.GetUniqueTemporaryDirectory(stale.BasePath).FullName));
     Directory.Delete(basePath, true);
   }
 

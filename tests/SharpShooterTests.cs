@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using EnvDTE;
+using Microsoft.Build.Execution;
 using Microsoft.Build.Locator;
 using SharpShooter;
 using VisualStudio;
@@ -28,7 +29,7 @@ EndProject
   {
     Write("Some.sln", Sln);
     Write("shared.targets", "<Project><Target Name='Imported' /></Project>");
-    Write("App/App.csproj", "<Project><Import Project='../shared.targets' /><Target Name='Greet'><Message Importance='high' Text='Hello from App' /></Target><Target Name='Fail'><Error Text='App failed' /></Target></Project>");
+    Write("App/App.csproj", "<Project><Import Project='../shared.targets' /><Target Name='Greet'><Message Importance='high' Text='Hello from App' /><Warning Text='Careful' /></Target><Target Name='Fail'><Error Text='App failed' /></Target></Project>");
     Write("Lib/Lib.csproj", "<Project><Import Project='../shared.targets' /><Target Name='Pack' /></Project>");
     Write("Tool/Tool.csproj", "<Project><Target Name='Run' /></Project>");
     _ide = new Ide(_console);
@@ -75,6 +76,11 @@ EndProject
     _ide.OpenSolution(Path.Combine(_folder, "Some.sln"));
     Assert.Equal("Success", Ide.Build(_viewModel.Targets.Single(t => t.TargetName == "Greet")));
     Assert.Contains("Hello from App", _console.ToString());
+    Assert.Contains("Careful", _console.ToString());
     Assert.Equal("Failed", Ide.Build(_viewModel.Targets.Single(t => t.TargetName == "Fail")));
+    Assert.Contains("App failed", _console.ToString());
+    BuildManager.DefaultBuildManager.BeginBuild(new BuildParameters()); // another build is in progress
+    Assert.Equal("Failed", Ide.Build(_viewModel.Targets.Single(t => t.TargetName == "Greet")));
+    BuildManager.DefaultBuildManager.EndBuild();
   }
 }

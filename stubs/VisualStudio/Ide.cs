@@ -86,11 +86,11 @@ namespace VisualStudio
       AfterClosing?.Invoke();
     }
 
-    /// <summary>Presses the target's Build button and waits for the build to end; returns its BuildState.</summary>
+    /// <summary>Presses the target's Build button and waits, a minute at most, for the build to end; returns its BuildState.</summary>
     public static string Build(TargetViewModel target)
     {
       target.BuildCommand.Execute(null);
-      SpinWait.SpinUntil(() => target.BuildState != "Building");
+      SpinWait.SpinUntil(() => target.BuildState != "Building", TimeSpan.FromMinutes(1));
       return target.BuildState;
     }
 

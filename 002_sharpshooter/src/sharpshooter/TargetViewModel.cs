@@ -46,8 +46,16 @@ namespace SharpShooter
     {
       var outputPane = _package.GetOutputPane(System.Guid.Parse(GuidList.guidVsOutoutWindowPaneString), "SharpShooter Output");
       BuildState = "Building";
-      var success = await System.Threading.Tasks.Task.Run(() => _project.Build(_targetInfo.Key, new[] { new BuildOutputLogger(outputPane) }));
-      BuildState = success ? "Success" : "Failed";
+      try
+      {
+        var success = await System.Threading.Tasks.Task.Run(() => _project.Build(_targetInfo.Key, new[] { new BuildOutputLogger(outputPane) }));
+        BuildState = success ? "Success" : "Failed";
+      }
+      catch (Exception e)
+      {
+        outputPane.OutputStringThreadSafe(e.Message + Environment.NewLine);
+        BuildState = "Failed";
+      }
     }));
     class BuildOutputLogger: Logger
     {
@@ -61,6 +69,8 @@ namespace SharpShooter
       public override void Initialize(IEventSource eventSource)
       {
         eventSource.MessageRaised += (s, e) => outputPane.OutputStringThreadSafe(e.Message + Environment.NewLine);
+        eventSource.WarningRaised += (s, e) => outputPane.OutputStringThreadSafe(e.Message + Environment.NewLine);
+        eventSource.ErrorRaised += (s, e) => outputPane.OutputStringThreadSafe(e.Message + Environment.NewLine);
       }
     }
   }

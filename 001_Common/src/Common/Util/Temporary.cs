@@ -42,11 +42,11 @@ namespace Velnora.IO
         /// <returns></returns>
         public static TemporaryDirectory GetUniqueTemporaryDirectory(string basePath)
         {
-            return temporaryInfos.GetOrAdd(basePath, a =>
+            return temporaryInfos.AddOrUpdate(basePath, a =>
                 {
                     Temporary.Cleanup(a);
                     return new TemporaryDirectory(a);
-                });
+                }, (a, directory) => Directory.Exists(directory.FullName) ? directory : new TemporaryDirectory(a));
         }
 
         // {name}_{sha256(name + namespace)}
@@ -178,7 +178,12 @@ namespace Velnora.IO
             Func<IObservable<string>> createDirectory = 
                 // MEMO: 
                 // - FullName/BasePath are not available until return. So the return value is bound to return value.
-                () => Observable.Start(() => Directory.CreateDirectory(Path.Combine(path, Temporary.ComputeDirectoryName(DateTime.Now.Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture)))).FullName);
+                () => Observable.Start(() =>
+                    {
+                        var directoryPath = Path.Combine(path, Temporary.ComputeDirectoryName(DateTime.Now.Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+                        if (Directory.Exists(directoryPath)) throw new IOException(directoryPath + " already exists.");
+                        return Directory.CreateDirectory(directoryPath).FullName;
+                    });
 
             return Observable.Defer(createDirectory).Retry().First();
         }
@@ -198,7 +203,7 @@ namespace Velnora.IO
         /// <returns></returns>
         public TemporaryFile CreateTemporaryFile()
         {
-            Func<IObservable<FileStream>> createFile = () => Observable.Start(() => File.Create(Path.Combine(FullName, DateTime.Now.Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+            Func<IObservable<FileStream>> createFile = () => Observable.Start(() => new FileStream(Path.Combine(FullName, DateTime.Now.Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture)), FileMode.CreateNew));
 
             using (var stream = Observable.Defer(createFile).Retry().First())
             {
