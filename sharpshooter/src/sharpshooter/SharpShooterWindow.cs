@@ -14,7 +14,7 @@ namespace SharpShooter
   /// This class derives from the ToolWindowPane class provided from the MPF in order to use its 
   /// implementation of the IVsWindowPane interface.
   /// </summary>
-  [Guid("17939658-7d10-4abb-89b9-df4da197d478")]
+  [Guid(GuidList.guidToolWindowPersistanceString)]
   public class SharpShooterWindow : ToolWindowPane
   {
     public SharpShooterWindow(): base(null)

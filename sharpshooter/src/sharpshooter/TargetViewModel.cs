@@ -44,7 +44,7 @@ namespace SharpShooter
     private ICommand _command;
     public ICommand BuildCommand => _command ?? (_command = new DelegateCommand(async _ =>
     {
-      var outputPane = _package.GetOutputPane(System.Guid.Parse(GuidList.guidVsOutoutWindowPaneString), "SharpShooter Output");
+      var outputPane = _package.GetOutputPane(System.Guid.Parse(GuidList.guidVsOutputWindowPaneString), "SharpShooter Output");
       BuildState = "Building";
       try
       {
