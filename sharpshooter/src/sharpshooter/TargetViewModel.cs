@@ -33,10 +33,10 @@ namespace SharpShooter
       }
     }
 
-    public TargetViewModel(SharpShooterPackage package, KeyValuePair<string, ProjectTargetInstance> targetInfos, Project proj)
+    public TargetViewModel(SharpShooterPackage package, KeyValuePair<string, ProjectTargetInstance> targetInfo, Project proj)
     {
       _package = package;
-      _targetInfo = targetInfos;
+      _targetInfo = targetInfo;
       _project = proj;
       TargetName = _targetInfo.Key;
       ProjectName = Path.GetFileNameWithoutExtension(_project.FullPath);
