@@ -61,7 +61,7 @@ namespace Velnora.IO
                 // {ticks}_{sha256(ticks + namespace)}
                 .Select(a => Regex.Match(Path.GetFileName(a), @"(?<ticks>[0-9]+)_(?<hash>[0-9a-f]+)"))
                 .Where(a => a.Success)
-                .Select(a => { return new { Ticks = a.Groups["ticks"].Value, Name = a.Groups["hash"].Value, Match = a.Value };})
+                .Select(a => { return new { Ticks = a.Groups["ticks"].Value, Hash = a.Groups["hash"].Value, Match = a.Value };})
                 .Where(a => Temporary.ComputeDirectoryName(a.Ticks) == a.Match)
                 .Select(a => a.Match);
         }
